@@ -1,0 +1,6 @@
+namespace IronCow
+{
+    public class TaskNote
+    {
+    }
+}
