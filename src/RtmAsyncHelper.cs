@@ -18,7 +18,7 @@ namespace IronCow
 
             // Null is checked here because a null action would otherwise fail later on a pool
             // thread, away from the caller.
-            ThreadPool.QueueUserWorkItem(ExecuteActionCallback0, new ExecuteState0(action, callback));
+            ThreadPool.QueueUserWorkItem(ExecuteActionCallback, new ExecuteState(action, callback));
         }
 
         public static void Execute<T>(Func<T> action, Action<T> callback)
@@ -28,16 +28,16 @@ namespace IronCow
                 throw new ArgumentNullException("action");
             }
 
-            ThreadPool.QueueUserWorkItem(ExecuteActionCallback1<T>, new ExecuteState1<T>(action, callback));
+            ThreadPool.QueueUserWorkItem(ExecuteActionCallback<T>, new ExecuteState<T>(action, callback));
         }
 
-        private class ExecuteState0
+        private class ExecuteState
         {
             public Action Action { get; private set; }
 
             public Action Callback { get; private set; }
 
-            public ExecuteState0(Action action, Action callback)
+            public ExecuteState(Action action, Action callback)
             {
                 Action = action;
 
@@ -45,13 +45,13 @@ namespace IronCow
             }
         }
 
-        private class ExecuteState1<T>
+        private class ExecuteState<T>
         {
             public Func<T> Action { get; private set; }
 
             public Action<T> Callback { get; private set; }
 
-            public ExecuteState1(Func<T> action, Action<T> callback)
+            public ExecuteState(Func<T> action, Action<T> callback)
             {
                 Action = action;
 
@@ -59,9 +59,9 @@ namespace IronCow
             }
         }
 
-        private static void ExecuteActionCallback0(object state)
+        private static void ExecuteActionCallback(object state)
         {
-            ExecuteState0 action = (ExecuteState0)state;
+            ExecuteState action = (ExecuteState)state;
 
             // An exception here skips the callback and is unhandled on a pool thread, which ends
             // the process.
@@ -74,9 +74,9 @@ namespace IronCow
             }
         }
 
-        private static void ExecuteActionCallback1<T>(object state)
+        private static void ExecuteActionCallback<T>(object state)
         {
-            ExecuteState1<T> action = (ExecuteState1<T>)state;
+            ExecuteState<T> action = (ExecuteState<T>)state;
 
             T result = action.Action.Invoke();
 
