@@ -61,28 +61,28 @@ namespace IronCow
 
         private static void ExecuteActionCallback(object state)
         {
-            ExecuteState action = (ExecuteState)state;
+            ExecuteState executeState = (ExecuteState)state;
 
             // An exception here skips the callback and is unhandled on a pool thread, which ends
             // the process.
-            action.Action.Invoke();
+            executeState.Action.Invoke();
 
             // A null callback is allowed; the work still runs and the result is dropped.
-            if (action.Callback != null)
+            if (executeState.Callback != null)
             {
-                action.Callback.Invoke();
+                executeState.Callback.Invoke();
             }
         }
 
         private static void ExecuteActionCallback<T>(object state)
         {
-            ExecuteState<T> action = (ExecuteState<T>)state;
+            ExecuteState<T> executeState = (ExecuteState<T>)state;
 
-            T result = action.Action.Invoke();
+            T result = executeState.Action.Invoke();
 
-            if (action.Callback != null)
+            if (executeState.Callback != null)
             {
-                action.Callback.Invoke(result);
+                executeState.Callback.Invoke(result);
             }
         }
     }
